@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -63,7 +64,7 @@ namespace DorriRel.Tests
         [SetUp]
         public void CopyOutputFolder()
         {
-            _folder = Path.Combine(Path.GetTempPath(), "dorrirel-" + Guid.NewGuid().ToString("N"));
+            _folder = Path.Combine(Path.GetTempPath(), "dorrirel-" + Guid.NewGuid().ToString("B"));
             Directory.CreateDirectory(_folder);
             foreach (string file in Directory.GetFiles(Path.Combine(Root, "bin")))
             {
@@ -78,15 +79,20 @@ namespace DorriRel.Tests
             Directory.Delete(_folder, true);
         }
 
-        /// <summary>Runs DorriRel.exe to its own end and returns what it and its children printed.</summary>
-        private string RunDorriRel(string arguments)
+        private Process StartDorriRel(string arguments)
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", "DorriRel.exe " + arguments);
             info.WorkingDirectory = _folder;
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
             info.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + _port;
-            using (Process process = Process.Start(info))
+            return Process.Start(info);
+        }
+
+        /// <summary>Runs DorriRel.exe to its own end and returns what it and its children printed.</summary>
+        private string RunDorriRel(string arguments)
+        {
+            using (Process process = StartDorriRel(arguments))
             {
                 var output = process.StandardOutput.ReadToEndAsync();
                 if (!process.WaitForExit(TimeLimitMs))
@@ -105,6 +111,20 @@ namespace DorriRel.Tests
             lock (_requests)
             {
                 return _requests.FindAll(r => r.Contains("GET ") && !r.Contains("info.xml")).ToArray();
+            }
+        }
+
+        /// <summary>Runs xdotool on the test run's X display and returns the window ids it printed.</summary>
+        private static string[] XdoTool(string arguments)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            using (Process xdotool = Process.Start(info))
+            {
+                string output = xdotool.StandardOutput.ReadToEnd();
+                xdotool.WaitForExit();
+                return output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             }
         }
 
@@ -134,6 +154,60 @@ namespace DorriRel.Tests
                 Assert.AreEqual(2, DownloadedFiles().Length);
                 Assert.IsTrue(running.WaitForExit(5000), "the running BriviNor was not stopped");
             }
+        }
+
+        [Test]
+        public void ForcedUpdateGivesUpWhenStoppingTheMainProgramIsCancelled()
+        {
+            string briviNor = Path.Combine(_folder, "BriviNor");
+            File.Copy("/bin/sleep", briviNor);
+            using (Process first = Process.Start(briviNor, "120"))
+            using (Process second = Process.Start(briviNor, "120"))
+            using (Process dorriRel = StartDorriRel("silent force"))
+            {
+                try
+                {
+                    for (int i = 0; XdoTool("search --name ^Warning$").Length == 0; i++)
+                    {
+                        Assert.Less(i, 300, "no warning about more than one running BriviNor");
+                        Thread.Sleep(100);
+                    }
+                    string cancel = XdoTool("search --name ^Cancel$").OrderBy(long.Parse).Last();
+                    XdoTool("mousemove --window " + cancel + " 5 5 click 1");
+                    Thread.Sleep(3000);
+
+                    CollectionAssert.IsEmpty(XdoTool("search --name ^Warning$"), "the warning came back after Cancel");
+                    Assert.IsFalse(first.HasExited || second.HasExited);
+                    Assert.AreEqual("1.0.0.0", InstalledVersion());
+                }
+                finally
+                {
+                    dorriRel.Kill();
+                    first.Kill();
+                    second.Kill();
+                }
+            }
+        }
+
+        [Test]
+        public void ForcedUpdateLogsAFileInUseThatCannotBeReplaced()
+        {
+            string ini = Path.Combine(_folder, "brivinor.ini");
+            File.Copy("/bin/sleep", ini);
+            using (Process inUse = Process.Start(new ProcessStartInfo(ini, "120") { UseShellExecute = false }))
+            {
+                RunDorriRel("silent force");
+                inUse.Kill();
+            }
+            StringAssert.Contains("targetfile " + ini, File.ReadAllText(Path.Combine(_folder, "logs", "Update.log")));
+        }
+
+        [Test]
+        public void ForcedUpdateReplacesAMainProgramWithoutAFileVersion()
+        {
+            File.WriteAllText(Path.Combine(_folder, "brivinor.exe"), "no version");
+            RunDorriRel("silent force");
+            AssertAnnouncedVersionInstalled();
         }
 
         [Test]

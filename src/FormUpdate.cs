@@ -75,11 +75,12 @@ namespace DorriRel
       
         private void clientXml_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
-          
+            ((WebClient)sender).Dispose();
 
             if (e.Error != null)
             {
                 Logger.Error(LogTypes.Update, "client_DownloadFileError {0} ", e.Error);
+                File.Delete(tempXmlFile);
                 if (countNum <= 3)
                 {
                     UpdateXml();
@@ -105,6 +106,10 @@ namespace DorriRel
                 Logger.Error(LogTypes.Update, "client_DownloadLoadXmlError ,read xml {0} ", ex);
                 return;
             }
+            finally
+            {
+                File.Delete(tempXmlFile);
+            }
 
             if(!Directory.Exists(_CacheFolder))
             {
@@ -114,7 +119,7 @@ namespace DorriRel
                 }
                 catch (Exception ex)
                 {
-                    Logger.Error(LogTypes.Update, ex.ToString());
+                    Logger.Error(LogTypes.Update, "{0}", ex);
                     return;
                 }
             }
@@ -243,7 +248,7 @@ namespace DorriRel
                 {
                     Version localVersion = Util.GetExecutableFileVesion(localfile);
 
-                    if (localVersion < new Version(updateInfo.FileVersion))
+                    if (localVersion == null || localVersion < new Version(updateInfo.FileVersion))
                     {
                         needNotUpdateInfo.Add(updateInfo);
                         Logger.Error(LogTypes.Update, "The downloaded file's version is not the same as {0}.", localfile);
@@ -457,7 +462,7 @@ namespace DorriRel
                 {
                     if (ForceUpdate)
                     {
-                        dia = DialogResult.OK;
+                        dia = DialogResult.Cancel;
                     }
                     else
                     {
@@ -502,7 +507,7 @@ namespace DorriRel
                     }
                     catch (Exception ex)
                     {
-                        Logger.Error(LogTypes.Update,ex.ToString());
+                        Logger.Error(LogTypes.Update, "{0}", ex);
                     }
                     
 

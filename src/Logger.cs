@@ -37,7 +37,7 @@ namespace DorriRel
 
         public static void Exception(LogTypes logType, Exception ex)
         {
-            Error(logType, ex.ToString());
+            Error(logType, "{0}", ex);
         }
 
 

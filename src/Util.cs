@@ -5,14 +5,11 @@ using System.Diagnostics;
 
 namespace DorriRel {
     internal static class Util {
-        /// <summary>
-        /// ex must not be null when txt is empty, since its ToString is called.
-        /// </summary>
         public static void WriteLog(string txt, Exception ex) {
             if (string.IsNullOrEmpty(txt)) {
-                Logger.Error(LogTypes.Update, ex.ToString());
+                Logger.Error(LogTypes.Update, "{0}", ex);
             } else {
-                Logger.Error(LogTypes.Update, txt + " " + ex);
+                Logger.Error(LogTypes.Update, "{0} {1}", txt, ex);
             }
         }
 
