@@ -26,7 +26,7 @@ namespace DorriRel
         {
             this.components = new System.ComponentModel.Container();
             SingleAssemblyComponentResourceManager resources = new SingleAssemblyComponentResourceManager(typeof(FormUpdate));
-            this.buttonCanel = new System.Windows.Forms.Button();
+            this.buttonCancel = new System.Windows.Forms.Button();
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
             this.buttonMinSize = new System.Windows.Forms.Button();
             this.textBox1 = new System.Windows.Forms.TextBox();
@@ -40,16 +40,16 @@ namespace DorriRel
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.SuspendLayout();
             // 
-            // buttonCanel
+            // buttonCancel
             // 
-            this.buttonCanel.AccessibleDescription = null;
-            this.buttonCanel.AccessibleName = null;
-            resources.ApplyResources(this.buttonCanel, "buttonCanel");
-            this.buttonCanel.BackgroundImage = null;
-            this.buttonCanel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.buttonCanel.Name = "buttonCanel";
-            this.buttonCanel.UseVisualStyleBackColor = true;
-            this.buttonCanel.Click += new System.EventHandler(this.buttonCanel_Click);
+            this.buttonCancel.AccessibleDescription = null;
+            this.buttonCancel.AccessibleName = null;
+            resources.ApplyResources(this.buttonCancel, "buttonCancel");
+            this.buttonCancel.BackgroundImage = null;
+            this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.UseVisualStyleBackColor = true;
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
             // 
             // notifyIcon1
             // 
@@ -88,7 +88,7 @@ namespace DorriRel
             this.panel1.BackgroundImage = null;
             this.panel1.Controls.Add(this.buttonUpdateNow);
             this.panel1.Controls.Add(this.buttonMinSize);
-            this.panel1.Controls.Add(this.buttonCanel);
+            this.panel1.Controls.Add(this.buttonCancel);
             this.panel1.Font = null;
             this.panel1.Name = "panel1";
             // 
@@ -107,7 +107,7 @@ namespace DorriRel
             this.pictureBox1.AccessibleDescription = null;
             this.pictureBox1.AccessibleName = null;
             resources.ApplyResources(this.pictureBox1, "pictureBox1");
-            this.pictureBox1.BackgroundImage = global::DorriRel.Properties.Resources.FormUpdateBackgrouand;
+            this.pictureBox1.BackgroundImage = global::DorriRel.Properties.Resources.FormUpdateBackground;
             this.pictureBox1.Font = null;
             this.pictureBox1.ImageLocation = null;
             this.pictureBox1.Name = "pictureBox1";
@@ -144,7 +144,7 @@ namespace DorriRel
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackgroundImage = null;
-            this.CancelButton = this.buttonCanel;
+            this.CancelButton = this.buttonCancel;
             this.ControlBox = false;
             this.Controls.Add(this.labelCount);
             this.Controls.Add(this.pictureBox1);
@@ -163,7 +163,7 @@ namespace DorriRel
             this.PerformLayout();
         }
 
-        private System.Windows.Forms.Button buttonCanel;
+        private System.Windows.Forms.Button buttonCancel;
         private System.Windows.Forms.NotifyIcon notifyIcon1;
         private System.Windows.Forms.Button buttonMinSize;
         private System.Windows.Forms.TextBox textBox1;

@@ -246,7 +246,7 @@ namespace DorriRel
 
                 if (File.Exists(localfile))
                 {
-                    Version localVersion = Util.GetExecutableFileVesion(localfile);
+                    Version localVersion = Util.GetExecutableFileVersion(localfile);
 
                     if (localVersion == null || localVersion < new Version(updateInfo.FileVersion))
                     {
@@ -357,10 +357,10 @@ namespace DorriRel
 
 		#endregion
 
-		#region  maniplayte UI
+		#region  manipulate UI
 
 
-		private void buttonCanel_Click(object sender, EventArgs e)
+		private void buttonCancel_Click(object sender, EventArgs e)
 		{
             Close();
 		}
@@ -400,7 +400,7 @@ namespace DorriRel
                 {
                     string url = item.DownloadLink;
                     string fileName = Path.Combine(_saveFolder, Path.GetFileName(url) + ".tmp");
-                    labelCount.Text = string.Format(UpdateCaptions.l_downlaod_state_format, count, _downloadList.Count);
+                    labelCount.Text = string.Format(UpdateCaptions.l_download_state_format, count, _downloadList.Count);
                     Uri uri = new Uri(url, UriKind.Absolute);
                     _clientDownloadFile.DownloadFileAsync(uri, fileName, item.GetHashCode());
                     return;
@@ -454,7 +454,7 @@ namespace DorriRel
             if (dia == DialogResult.Yes)
             {
                 /*
-                set the temp file vallue
+                set the temp file value
                 */
                 DeployUpdateFile();
 

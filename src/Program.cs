@@ -14,16 +14,16 @@ namespace DorriRel
 
             public static bool IsAnotherRunning()
             {
-                bool NewerStared;
+                bool createdNew;
 
-                _Mutex = new Mutex(true, MUTEX_NAME, out NewerStared);
-                return !NewerStared;
+                _Mutex = new Mutex(true, MUTEX_NAME, out createdNew);
+                return !createdNew;
             }
         }
 
 
         /// <summary>
-        /// Main entery foe program.
+        /// Main entry for the program.
         /// </summary>
 		[STAThread]
         static void Main(string[] args)
@@ -67,10 +67,10 @@ namespace DorriRel
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            FormUpdate uodate = new FormUpdate();
-            uodate.ShowUI = show;
-            uodate.ForceUpdate = force;
-            Application.Run(uodate);
+            FormUpdate update = new FormUpdate();
+            update.ShowUI = show;
+            update.ForceUpdate = force;
+            Application.Run(update);
 
 		}
         

@@ -50,9 +50,9 @@ namespace DorriRel {
             }
         }
 
-        internal static string l_downlaod_state_format {
+        internal static string l_download_state_format {
             get {
-                return ResourceManager.GetString("l_downlaod_state_format", resourceCulture);
+                return ResourceManager.GetString("l_download_state_format", resourceCulture);
             }
         }
 

@@ -16,14 +16,14 @@ namespace DorriRel {
         /// <summary>
         /// 获取exe文件的修订号
         /// </summary>
-        public static Version GetExecutableFileVesion(string filename) {
+        public static Version GetExecutableFileVersion(string filename) {
             try {
                 if (!string.IsNullOrEmpty(filename) && File.Exists(filename)) {
                     FileVersionInfo dllInfo = FileVersionInfo.GetVersionInfo(filename);
 
-                    string filevesion = dllInfo.FileVersion;
-                    if (!string.IsNullOrEmpty(filevesion)) {
-                        string[] ss = filevesion.Split('.', ',');
+                    string fileVersion = dllInfo.FileVersion;
+                    if (!string.IsNullOrEmpty(fileVersion)) {
+                        string[] ss = fileVersion.Split('.', ',');
                         if (ss.Length == 4)
                             return new Version(Convert.ToInt32(ss[0]),
                                 Convert.ToInt32(ss[1]),

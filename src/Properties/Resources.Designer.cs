@@ -47,9 +47,9 @@ namespace DorriRel.Properties {
             }
         }
         
-        internal static System.Drawing.Bitmap FormUpdateBackgrouand {
+        internal static System.Drawing.Bitmap FormUpdateBackground {
             get {
-                object obj = ResourceManager.GetObject("FormUpdateBackgrouand", resourceCulture);
+                object obj = ResourceManager.GetObject("FormUpdateBackground", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
