@@ -71,7 +71,7 @@ namespace DorriRel
         }
 
 
-        private int countNum= 0;
+        private int retryCount= 0;
       
         private void clientXml_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
@@ -81,10 +81,10 @@ namespace DorriRel
             {
                 Logger.Error(LogTypes.Update, "client_DownloadFileError {0} ", e.Error);
                 File.Delete(tempXmlFile);
-                if (countNum <= 3)
+                if (retryCount <= 3)
                 {
                     UpdateXml();
-                    countNum++ ;
+                    retryCount++ ;
                 }
               
                 return;
@@ -237,7 +237,7 @@ namespace DorriRel
 
       private static List<UpdateInfo> CompareMainFolder(IEnumerable<UpdateInfo> fileList, String folder)
         {
-            List<UpdateInfo> needNotUpdateInfo = new List<UpdateInfo>();
+            List<UpdateInfo> needUpdateInfo = new List<UpdateInfo>();
 
             foreach (var updateInfo in fileList)
             {
@@ -250,17 +250,17 @@ namespace DorriRel
 
                     if (localVersion == null || localVersion < new Version(updateInfo.FileVersion))
                     {
-                        needNotUpdateInfo.Add(updateInfo);
+                        needUpdateInfo.Add(updateInfo);
                         Logger.Error(LogTypes.Update, "The downloaded file's version is not the same as {0}.", localfile);
                     }
                 }
                 else
                 {
-                    needNotUpdateInfo.Add(updateInfo);
+                    needUpdateInfo.Add(updateInfo);
                 }
             }
 
-            return needNotUpdateInfo;
+            return needUpdateInfo;
         }
 
         public void SetInformations(string[] infos)
@@ -309,7 +309,7 @@ namespace DorriRel
                         {
                             string tmpPath = Path.Combine(_saveFolder, name + ".tmp");
                             string finalPath = Path.Combine(_saveFolder, name + item.FileVersion + ".tmp");
-                            if (Util.MoveFile(tmpPath, finalPath))
+                            if (Util.CopyFile(tmpPath, finalPath))
                             {
                                 File.Delete(tmpPath);
                             }
@@ -537,7 +537,7 @@ namespace DorriRel
             {
                 foreach (var item in _updateList)
                 {
-                    if (!Util.MoveFile(item.TempPath, item.FinalPath))
+                    if (!Util.CopyFile(item.TempPath, item.FinalPath))
                     {
                         return false;
                     }

@@ -54,10 +54,10 @@ namespace DorriRel
 
                 foreach (var item in Enum.GetNames(typeof(LogTypes)))
                 {
-                    string flag = Path.Combine(_logFolder, string.Format("{0}.log", item));
-                    if (File.Exists(flag))
+                    string logFile = Path.Combine(_logFolder, string.Format("{0}.log", item));
+                    if (File.Exists(logFile))
                     {
-                        var info = new FileInfo(flag);
+                        var info = new FileInfo(logFile);
                         if (info.Length > 2 * 1024 * 1024)
                         {
                             info.MoveTo(Path.Combine(_logFolder, string.Format("{0}_{1}.log", item, DateTime.Now.ToFileTimeUtc())));

@@ -43,8 +43,8 @@ namespace DorriRel {
 
             List<string> infoList = new List<string>();
             // Notes are optional; with no info elements, information is an empty array.
-            XmlNodeList infolist = xmlDoc.SelectNodes("update/information/info");
-            foreach (XmlElement item in infolist) {
+            XmlNodeList infoNodes = xmlDoc.SelectNodes("update/information/info");
+            foreach (XmlElement item in infoNodes) {
                 infoList.Add(item.InnerText);
             }
             information = infoList.ToArray();

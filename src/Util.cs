@@ -72,8 +72,8 @@ namespace DorriRel {
         }
 
 
-        public static bool MoveFile(string sourceFile, string targetFile) {
-            // Copies rather than moves: the source stays and an existing target is overwritten.
+        public static bool CopyFile(string sourceFile, string targetFile) {
+            // The source stays and an existing target is overwritten.
             try {
                 string folder = Path.GetDirectoryName(targetFile);
                 // A bare file name or a root path has no folder and is rejected.
