@@ -224,8 +224,7 @@ namespace DorriRel
             foreach (var item in updateInfos)
             {
                 updateItemList.Add(new DownloadItem(item.DownloadLink, item.Rename, item.FileVersion));
-                int count = 0;
-                for (count = 0; count < item.AccessoryDownloadLink.Length; count++)
+                for (int count = 0; count < item.AccessoryDownloadLink.Length; count++)
                 {
                     updateItemList.Add(new DownloadItem(item.AccessoryDownloadLink[count], item.AccessoryRename[count], item.FileVersion));
                 }
@@ -265,7 +264,7 @@ namespace DorriRel
 
         public void SetInformations(string[] infos)
         {
-            StringBuilder sb = new System.Text.StringBuilder();
+            StringBuilder sb = new StringBuilder();
 
             foreach (var item in infos)
             {
@@ -546,7 +545,7 @@ namespace DorriRel
             }
             catch (Exception ex)
             {
-                Util.WriteLog(string.Format("Move file error targetfolder"), ex);
+                Util.WriteLog("Move file error targetfolder", ex);
                 return false;
             }
         }
